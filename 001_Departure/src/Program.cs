@@ -24,14 +24,16 @@ namespace Departure
             // runs unguarded.
             try
             {
+                // Exceptions thrown in event handlers leave the message loop, as on the device.
+                Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
                 Application.Run(new Departure.frmMain());
             }
             catch(Exception ex)
             {
                 string ExceptionText = ExceptionHandling.ConstructFullExceptionChainString(ex);
-                // CodeBase's directory is the program folder, so the crash file lands next to the
+                // Location's directory is the program folder, so the crash file lands next to the
                 // executable.
-                string Path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+                string Path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 
                 // Save stack trace locally
                 string FileName = "Crash" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".txt";

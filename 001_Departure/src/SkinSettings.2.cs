@@ -286,15 +286,15 @@ namespace Departure
                 // All nine images sit in one try block, so the first file that fails to load skips
                 // every later one. Each skipped field keeps its previous bitmap, which is the
                 // blank placeholder from the constructor unless an earlier load replaced it.
-                backGround = new Bitmap(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundPath);
-                backGroundItem = new Bitmap(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundItemPath);
-                backGroundItemSelected = new Bitmap(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundItemSelectedPath);
-                fastAccess = new Bitmap(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + fastAccessPath);
-                fastAccessWide = new Bitmap(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + fastAccessWidePath);
-                backGroundButton = new Bitmap(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundButtonPath);
-                backGroundButtonSelected = new Bitmap(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundButtonSelectedPath);
-                backGroundHeader = new Bitmap(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundHeaderPath);
-                backGroundStatus = new Bitmap(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundStatusPath);
+                backGround = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundPath)));
+                backGroundItem = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundItemPath)));
+                backGroundItemSelected = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundItemSelectedPath)));
+                fastAccess = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + fastAccessPath)));
+                fastAccessWide = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + fastAccessWidePath)));
+                backGroundButton = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundButtonPath)));
+                backGroundButtonSelected = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundButtonSelectedPath)));
+                backGroundHeader = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundHeaderPath)));
+                backGroundStatus = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundStatusPath)));
             }
             catch
             {

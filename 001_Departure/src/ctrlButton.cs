@@ -111,9 +111,7 @@ namespace Departure
 			// runs, and the buffer takes that size.
 			CreateBackBuffer();
             // Note that "using System.Runtime.InteropServices" is required for these to compile
-            iImagingFactory = (GarnoRen.Utils.IImagingFactory)
-                (Activator.CreateInstance(Type.GetTypeFromCLSID(
-                new Guid("327ABDA8-072B-11D3-9D7B-0000F81EF32E"))));
+            iImagingFactory = new Imaging.ImagingFactory();
 
 			m_stringFormat = new StringFormat();
 			m_stringFormat.Alignment = StringAlignment.Near;
@@ -128,9 +126,7 @@ namespace Departure
 			
 			CreateBackBuffer();
             // Note that "using System.Runtime.InteropServices" is required for these to compile
-            iImagingFactory = (GarnoRen.Utils.IImagingFactory)
-                (Activator.CreateInstance(Type.GetTypeFromCLSID(
-                new Guid("327ABDA8-072B-11D3-9D7B-0000F81EF32E"))));
+            iImagingFactory = new Imaging.ImagingFactory();
 
 			m_stringFormat = new StringFormat();
 			m_stringFormat.Alignment = StringAlignment.Near;

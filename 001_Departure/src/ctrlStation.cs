@@ -550,6 +550,7 @@ namespace Departure
 			input.DirectionsFilter = stationSettings.DirectionsFilter;
 			input.UsePlatformsFilter = stationSettings.UsePlatformsFilter;
 			input.PlatformsFilter = stationSettings.PlatformsFilter;
+			input.UseAndFilter = stationSettings.UseAndFilter;
 
 			ws.setURL(generalSettings.WebServiceURL);
 

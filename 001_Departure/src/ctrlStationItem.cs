@@ -4,6 +4,7 @@ using System;
 using System.Drawing;
 
 using KListControl;
+using GarnoRen.Utils;
 using Microsoft.WindowsCE.Forms;
 
 

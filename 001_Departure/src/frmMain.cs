@@ -556,9 +556,9 @@ namespace Departure
                         this.panelMainView.Visible = true;
                         this.panelStationView.Visible = false;
 
-                        // Deletes the station's departures file, AppPath\<Name>.xml. File.Delete
-                        // does not throw when the file is missing.
-                        System.IO.File.Delete(Utilities.AppPath() + @"\" + this.stations[focus].Name + ".xml");
+                        // Deletes the station's departures file, AppPath\stations\<Name>.xml.
+                        // File.Delete does not throw when the file is missing.
+                        System.IO.File.Delete(Utilities.AppPath() + @"\stations\" + this.stations[focus].Name + ".xml");
                         this.stations[focus].StationSettings.removeSettings();
 
                         // The station is removed from all three collections and from the list

@@ -50,6 +50,7 @@ namespace Departure
         private void setControls()
         {
             txtStation.Text = stationSettings.Station;
+            stationID = stationSettings.StationID;
             txtAbbreviation.Text = stationSettings.Abbreviation;
 
             // Must hold at least nine characters; a shorter stored value throws here. Position n

@@ -68,5 +68,84 @@ namespace GarnoRen.Utils {
             }
             return co.Value;
         }
+
+        private delegate bool IsVisibleCallback(Control co);
+        public static bool IsVisible(Control co) {
+            if (co.InvokeRequired) {
+                IsVisibleCallback d = new IsVisibleCallback(IsVisible);
+                return (bool)co.Invoke(d, co);
+            }
+            return co.Visible;
+        }
+
+        private delegate void SetCursorCallback(Control co, Cursor cursor);
+        public static void SetCursor(Control co, Cursor cursor) {
+            if (co.InvokeRequired) {
+                SetCursorCallback d = new SetCursorCallback(SetCursor);
+                co.Invoke(d, co, cursor);
+                return;
+            }
+            // The device has one global cursor; on the desktop Cursor.Current only lasts until
+            // the mouse moves, so the control keeps the cursor as well.
+            Cursor.Current = cursor;
+            co.Cursor = cursor;
+        }
+
+        private delegate void SetControlVisibleCallback(Control co, bool visible);
+        public static void SetControlVisible(Control co, bool visible) {
+            if (co.InvokeRequired) {
+                SetControlVisibleCallback d = new SetControlVisibleCallback(SetControlVisible);
+                co.Invoke(d, co, visible);
+                return;
+            }
+            co.Visible = visible;
+        }
+
+        private delegate void SetControlLayoutModeCallback(Control co, bool suspend);
+        /// <summary>
+        /// true suspends the control's layout logic, false resumes it and lays the control out
+        /// again.
+        /// </summary>
+        public static void SetControlLayoutMode(Control co, bool suspend) {
+            if (co.InvokeRequired) {
+                SetControlLayoutModeCallback d = new SetControlLayoutModeCallback(SetControlLayoutMode);
+                co.Invoke(d, co, suspend);
+                return;
+            }
+            if (suspend)
+                co.SuspendLayout();
+            else
+                co.ResumeLayout();
+        }
+
+        private delegate void SetTextCallback(Control co, string text);
+        public static void SetText(Control co, string text) {
+            if (co.InvokeRequired) {
+                SetTextCallback d = new SetTextCallback(SetText);
+                co.Invoke(d, co, text);
+                return;
+            }
+            co.Text = text;
+        }
+
+        private delegate void SetSelectedIndexCallback(ComboBox co, int index);
+        public static void SetSelectedIndex(ComboBox co, int index) {
+            if (co.InvokeRequired) {
+                SetSelectedIndexCallback d = new SetSelectedIndexCallback(SetSelectedIndex);
+                co.Invoke(d, co, index);
+                return;
+            }
+            co.SelectedIndex = index;
+        }
+
+        private delegate void AddComboBoxItemCallback(ComboBox co, string item);
+        public static void AddComboBoxItem(ComboBox co, string item) {
+            if (co.InvokeRequired) {
+                AddComboBoxItemCallback d = new AddComboBoxItemCallback(AddComboBoxItem);
+                co.Invoke(d, co, item);
+                return;
+            }
+            co.Items.Add(item);
+        }
     }
 }
