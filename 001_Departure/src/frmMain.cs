@@ -131,6 +131,9 @@ namespace Departure
             // stations are built.
             this.timerLoad.Enabled = true;
             this.SetFullScreen(this.settingsForm.GeneralSettings.FullScreen);
+            // The device sizes the form when it shows it, which lays out the button rows; a
+            // desktop window keeps its designed size, so they are laid out here once.
+            this.frmMain_Resize(this, EventArgs.Empty);
 
             // The setting is in minutes and the interval is in milliseconds. For example, "5"
             // gives 5 * 60 * 1000 = 300000 ms. A value that is not a number throws here.

@@ -114,7 +114,8 @@ namespace DepartureServer
         public List<Departure> Departures(Station station, bool[] products, DateTime now, int minutes = 90, int max = 20)
         {
             bool all = products == null || !products.Any(p => p);
-            DateTime start = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, 0, now.Kind);
+            // Unspecified kind, as BuildDataThread builds its times, so Full_DateTime means the same on both paths.
+            DateTime start = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, 0);
             var list = new List<Departure>();
             for (int i = 0; i <= minutes; i++)
             {
