@@ -25,7 +25,9 @@ namespace Departure
             try
             {
                 // Exceptions thrown in event handlers leave the message loop, as on the device.
+                // Mono's loop hands them to ThreadException instead, so they are thrown on from there.
                 Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
+                Application.ThreadException += delegate(object sender, System.Threading.ThreadExceptionEventArgs e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.Exception).Throw(); };
                 Application.Run(new Departure.frmMain());
             }
             catch(Exception ex)
