@@ -229,6 +229,7 @@ namespace Departure
             this.settingsForm.SetStationOrderListView(this.stationItemsOrder, this.stationItems);
             if (this.settingsForm.ShowDialog() == DialogResult.OK)
             {
+                this.tmrRefresh.Interval = Convert.ToInt32(this.settingsForm.GeneralSettings.UpdateInterval) * 60 * 1000;
                 this.tmrRefresh.Enabled = this.settingsForm.GeneralSettings.AutoUpdate;
                 this.tmrRemove.Enabled = this.settingsForm.GeneralSettings.RemovePastDepartures;
 
