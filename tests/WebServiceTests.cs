@@ -51,9 +51,13 @@ namespace Departure.Tests
                 {
                     s.UseTrainsFilter = true;
                     s.TrainsFilter = "ICE599;RE5";
+                    s.UseDirectionsFilter = true;
+                    s.DirectionsFilter = "Koblenz";
+                    s.UseAndFilter = true;
                 });
+                // AND: of the two trains, only the one towards Koblenz.
                 Assert.NotEmpty(rows);
-                Assert.All(rows, r => Assert.Contains(r.Train, new[] { "ICE599", "RE5" }));
+                Assert.All(rows, r => Assert.Equal("RE5", r.Train));
                 Assert.Contains("RE5", File.ReadAllText(Utilities.AppPath() + "\\stations\\W1.xml"));
             });
         }
