@@ -154,7 +154,7 @@ namespace Departure {
             SizeF extent;
 
             // Selected tab name
-            using (Font f = this.AppropriateFont(g, 5f, 200f, new Size(bounds.Width, bounds.Height), getTabNameString(), this.Font, out extent))
+            using (Font f = GarnoRen.Utils.Utilities.AppropriateFont(g, 5f, 200f, new Size(bounds.Width, bounds.Height), getTabNameString(), this.Font, out extent))
                 g.DrawString(getTabNameString(), f, new SolidBrush(Color.WhiteSmoke), (bounds.Width - extent.Width) / 2f, (bounds.Height - extent.Height) / 2f);
         }
 
