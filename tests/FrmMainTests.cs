@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using GarnoRen.Utils;
 using Xunit;
@@ -49,9 +50,13 @@ namespace Departure.Tests
             try
             {
                 File.WriteAllText(Utilities.AppPath() + "\\stations\\A.xml", "<DocumentElement />");
-                TestSupport.Call(form, "ctrlStationList_OnStationSelected", "A");
+                // Removed from its own open view; the station opened next must show alone.
+                TestSupport.Call(form, "ctrlStationList_OnStationDblClicked", "A");
                 TestSupport.AnswerMessageBox(DialogResult.Yes);
                 TestSupport.Call(form, "mniRemoveStation_Click", form, System.EventArgs.Empty);
+                TestSupport.Call(form, "ctrlStationList_OnStationDblClicked", "B");
+                Panel content = TestSupport.Get<Panel>(form, "panelStationContent");
+                Assert.Equal(new[] { "B" }, content.Controls.OfType<ctrlStation>().Where(c => c.Visible).Select(c => c.Name));
 
                 KListControl list = TestSupport.Get<ctrlStationList>(form, "ctrlStationList").KListControlStation;
                 Assert.Null(list.GetItemByKey("A"));

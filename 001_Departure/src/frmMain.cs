@@ -552,13 +552,15 @@ namespace Departure
                     lock (this.stations)
                     {
                         // The key is kept before focusedStation is cleared, and the view returns
-                        // to the station list before anything is removed.
+                        // to the station list before anything is removed. The station's own view
+                        // is hidden too, or it would cover the next station opened.
                         string focus = this.focusedStation;
                         this.focusedStation = "";
 
                         this.ctrlStationList.Visible = true;
                         this.panelMainView.Visible = true;
                         this.panelStationView.Visible = false;
+                        this.stations[focus].Visible = false;
 
                         // Deletes the station's departures file, AppPath\stations\<Name>.xml.
                         // File.Delete does not throw when the file is missing.
