@@ -80,19 +80,25 @@ namespace Departure.Tests
         [Fact]
         public void RemoveStationDropsItFromTheListAndSettingsXml()
         {
-            frmMain form = StartWithStations();
+            frmMain form = StartWithStations(g => CacheDepartures("A", new object[] { "ICE1", "", 10 }));
             try
             {
-                File.WriteAllText(Utilities.AppPath() + "\\stations\\A.xml", "<DocumentElement />");
-                // Removed from its own open view; the station opened next must show alone.
+                KListControl departures = TestSupport.Get<KListControl>(Station(form, "A"), "kListControlStation");
+                Assert.True(TestSupport.Pump(() => departures.Count(0) == 1));
+                // Removed from its own open view, with a departure selected.
                 TestSupport.Call(form, "ctrlStationList_OnStationDblClicked", "A");
+                TestSupport.Call(form, "OnKeyDown", new KeyEventArgs(Keys.Down));
                 TestSupport.AnswerMessageBox(DialogResult.Yes);
                 TestSupport.Call(form, "mniRemoveStation_Click", form, System.EventArgs.Empty);
+                // The keys go to the station list now, not to the removed station.
+                KListControl list = TestSupport.Get<ctrlStationList>(form, "ctrlStationList").KListControlStation;
+                Assert.True(list.IsFocused);
+                TestSupport.Call(form, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                // The station opened next shows alone.
                 TestSupport.Call(form, "ctrlStationList_OnStationDblClicked", "B");
                 Panel content = TestSupport.Get<Panel>(form, "panelStationContent");
                 Assert.Equal(new[] { "B" }, content.Controls.OfType<ctrlStation>().Where(c => c.Visible).Select(c => c.Name));
 
-                KListControl list = TestSupport.Get<ctrlStationList>(form, "ctrlStationList").KListControlStation;
                 Assert.Null(list.GetItemByKey("A"));
                 Assert.Equal(1, list.Count(0));
                 Assert.False(File.Exists(Utilities.AppPath() + "\\stations\\A.xml"));

@@ -553,7 +553,8 @@ namespace Departure
                     {
                         // The key is kept before focusedStation is cleared, and the view returns
                         // to the station list before anything is removed. The station's own view
-                        // is hidden too, or it would cover the next station opened.
+                        // is hidden too, or it would cover the next station opened, and it gives
+                        // up the keys while it is still among the stations.
                         string focus = this.focusedStation;
                         this.focusedStation = "";
 
@@ -561,6 +562,7 @@ namespace Departure
                         this.panelMainView.Visible = true;
                         this.panelStationView.Visible = false;
                         this.stations[focus].Visible = false;
+                        this.SetVisibleContent();
 
                         // Deletes the station's departures file, AppPath\stations\<Name>.xml.
                         // File.Delete does not throw when the file is missing.
