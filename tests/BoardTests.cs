@@ -47,8 +47,8 @@ namespace Departure.Tests
         }
 
         /// <summary>Refreshes a ctrlStation for Köln Hbf, made as frmMain makes it and hosted in a
-        /// shown form, and returns its rows once the update is over.</summary>
-        internal static List<ctrlStationItem> Update(string name, GeneralSettings general, Action<StationSettings> change)
+        /// shown form, and returns its rows once the update is over; check sees the station then.</summary>
+        internal static List<ctrlStationItem> Update(string name, GeneralSettings general, Action<StationSettings> change, Action<ctrlStation> check = null)
         {
             TestSupport.WriteStation(name, "Köln Hbf", "1000001", "Köln");
             StationSettings s = new StationSettings(name, new Settings());
@@ -65,6 +65,7 @@ namespace Departure.Tests
                 host.Show();
                 station.RefreshDepartures();
                 Assert.True(TestSupport.Pump(() => !station.IsUpdating));
+                if (check != null) check(station);
                 KListControl list = TestSupport.Get<KListControl>(station, "kListControlStation");
                 return Enumerable.Range(0, list.Count(0)).Select(i => (ctrlStationItem)list[i]).ToList();
             }

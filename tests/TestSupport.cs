@@ -66,8 +66,9 @@ namespace Departure.Tests
             s.saveSettings();
         }
 
-        /// <summary>Answers the next message box with the given result.</summary>
-        public static void AnswerMessageBox(DialogResult result)
+        /// <summary>Answers the next message box with the given result; the timer stops once it
+        /// has.</summary>
+        public static System.Windows.Forms.Timer AnswerMessageBox(DialogResult result)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 100;
@@ -84,6 +85,7 @@ namespace Departure.Tests
                 }
             };
             timer.Start();
+            return timer;
         }
     }
 }

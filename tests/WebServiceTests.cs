@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
 using System.Windows.Forms;
+using DepartureServer;
 using GarnoRen.Utils;
 using Xunit;
 
@@ -60,6 +63,36 @@ namespace Departure.Tests
                 Assert.All(rows, r => Assert.Equal("RE5", r.Train));
                 Assert.Contains("RE5", File.ReadAllText(Utilities.AppPath() + "\\stations\\W1.xml"));
             });
+        }
+
+        [Fact]
+        public void UpdateFromAServerThatAnswersWithAPageReportsItAndShowsTheListAgain()
+        {
+            TestSupport.ClearProgramFiles();
+            int port = Server.FreePort();
+            HttpListener page = new HttpListener();
+            page.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            page.Start();
+            page.BeginGetContext(ar =>
+            {
+                HttpListenerContext c = page.EndGetContext(ar);
+                byte[] body = Encoding.UTF8.GetBytes("<html><body>Welcome</body></html>");
+                c.Response.ContentType = "text/html";
+                c.Response.OutputStream.Write(body, 0, body.Length);
+                c.Response.Close();
+            }, null);
+            try
+            {
+                Timer box = TestSupport.AnswerMessageBox(DialogResult.OK);
+                List<ctrlStationItem> rows = BoardTests.Update("W2", BoardTests.General(true, port), s => { },
+                    station => Assert.True(TestSupport.Get<KListControl>(station, "kListControlStation").Visible));
+                Assert.Empty(rows);
+                Assert.False(box.Enabled);
+            }
+            finally
+            {
+                page.Stop();
+            }
         }
     }
 }

@@ -590,7 +590,13 @@ namespace Departure
 			{
 				Invoking.SetCursor(this, Cursors.Default);
 
-				throw ex;
+				// Any other failure, such as a reply that is no departure list, is shown the same
+				// way; thrown on, it would end the program from this worker thread. The abort
+				// from StopRefresh is no failure, and the thread still ends with it.
+				if (!(ex is ThreadAbortException))
+				{
+					MessageBox.Show(ex.Message);
+				}
 			}
 
 			OnUpdateStatus("");
