@@ -178,6 +178,26 @@ namespace Departure.Tests
         }
 
         [Fact]
+        public void FetchAndParseForAClosedFormEndWithoutThrowing()
+        {
+            Form form = new Form();
+            form.Show();
+            form.Close();
+            BuildDataDelegate parsed = (time, train, icon, direction, platform, later, full, error, isError, done, update, current, all) => { };
+            Action<string, bool> fetched = (source, error) => { };
+            foreach (ThreadStart work in new ThreadStart[] {
+                new BuildDataThread(form, parsed, Page(Th4, Row("08:26", "ice", "ICE 517", "Mallorca")), new StationSettings("P", new Settings())).RunProcess,
+                new RequestThread(form, fetched, "http://127.0.0.1:" + Server.FreePort() + "/", "", "").RunProcess })
+            {
+                Exception thrown = null;
+                Thread t = new Thread(() => { try { work(); } catch (Exception ex) { thrown = ex; } });
+                t.Start();
+                t.Join();
+                Assert.Null(thrown);
+            }
+        }
+
+        [Fact]
         public void ParsesPagesWithFourFiveAndSixColumns()
         {
             Parsed four = Parse(Page(Th4, Row("08:26", "ice", "ICE 517", "Mallorca")));

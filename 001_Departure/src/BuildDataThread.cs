@@ -182,12 +182,19 @@ namespace Departure
             }
             catch (ExceptionHandling.NoDeparturesException ex)
             {
-                // The error flag is true and the message travels in the eighth string.
-                sender.BeginInvoke(senderDelegate, "", "", "", "", "", "", "", ex.Message, true, false, false, 0, 0);
+                // The error flag is true and the message travels in the eighth string. A control
+                // disposed with its closed form takes no report; BeginInvoke would throw.
+                if (!sender.IsDisposed)
+                {
+                    sender.BeginInvoke(senderDelegate, "", "", "", "", "", "", "", ex.Message, true, false, false, 0, 0);
+                }
             }
             catch (Exception ex)
             {
-                sender.BeginInvoke(senderDelegate, "", "", "", "", "", "", "", ex.Message, true, false, false, 0, 0);
+                if (!sender.IsDisposed)
+                {
+                    sender.BeginInvoke(senderDelegate, "", "", "", "", "", "", "", ex.Message, true, false, false, 0, 0);
+                }
             }
         }
 

@@ -85,8 +85,12 @@ namespace Departure
             catch (System.Exception ex)
             {
                 // All failures, including timeouts and HTTP error codes, end up here as a message
-                // with the error flag set.
-                m_sender.BeginInvoke(m_senderDelegate, new object[] { ex.Message, true });
+                // with the error flag set. A control disposed with its closed form takes no
+                // report; BeginInvoke would throw.
+                if (!m_sender.IsDisposed)
+                {
+                    m_sender.BeginInvoke(m_senderDelegate, new object[] { ex.Message, true });
+                }
             }
         }
     }
