@@ -89,7 +89,9 @@ namespace Departure.Tests
                 TestSupport.Call(form, "ctrlStationList_OnStationDblClicked", "A");
                 TestSupport.Call(form, "OnKeyDown", new KeyEventArgs(Keys.Down));
                 TestSupport.AnswerMessageBox(DialogResult.Yes);
+                ctrlStation a = Station(form, "A");
                 TestSupport.Call(form, "mniRemoveStation_Click", form, System.EventArgs.Empty);
+                Assert.True(a.IsDisposed);
                 // The keys go to the station list now, not to the removed station.
                 KListControl list = TestSupport.Get<ctrlStationList>(form, "ctrlStationList").KListControlStation;
                 Assert.True(list.IsFocused);
@@ -97,7 +99,7 @@ namespace Departure.Tests
                 // The station opened next shows alone.
                 TestSupport.Call(form, "ctrlStationList_OnStationDblClicked", "B");
                 Panel content = TestSupport.Get<Panel>(form, "panelStationContent");
-                Assert.Equal(new[] { "B" }, content.Controls.OfType<ctrlStation>().Where(c => c.Visible).Select(c => c.Name));
+                Assert.Equal(new[] { "B" }, content.Controls.OfType<ctrlStation>().Select(c => c.Name));
 
                 Assert.Null(list.GetItemByKey("A"));
                 Assert.Equal(1, list.Count(0));

@@ -456,6 +456,11 @@ namespace Departure
 			control.KeyDown  += new KeyEventHandler(OnKeyDown);
 		}
 
+		public void UnhookKeyDown(Control control)
+		{
+			control.KeyDown -= new KeyEventHandler(OnKeyDown);
+		}
+
 		private void LoadDeparturesThread()
 		{
 			// This runs on the BackgroundWorker thread. All UI changes go through the Invoking

@@ -569,6 +569,16 @@ namespace Departure
                         System.IO.File.Delete(Utilities.AppPath() + @"\stations\" + this.stations[focus].Name + ".xml");
                         this.stations[focus].StationSettings.removeSettings();
 
+                        // The view gives the form's keys back and leaves the content panel. It is
+                        // disposed unless a refresh still runs, as that refresh reports to it from
+                        // its worker thread and would throw on a disposed control.
+                        this.stations[focus].UnhookKeyDown(this);
+                        this.panelStationContent.Controls.Remove(this.stations[focus]);
+                        if (!this.stations[focus].IsUpdating)
+                        {
+                            this.stations[focus].Dispose();
+                        }
+
                         // The station is removed from all three collections and from the list
                         // control, keeping the keys in step.
                         this.stations.RemoveAt(this.stations.IndexOfKey(focus));
