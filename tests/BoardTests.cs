@@ -261,6 +261,8 @@ namespace Departure.Tests
         [InlineData(null, null, "5", true, false)]
         [InlineData(null, "Berlin;Hbf", null, true, true)]       // AND, directions only
         [InlineData(null, "Berlin", null, true, false)]
+        [InlineData(null, "München", "5", true, false)]          // AND, directions + platforms
+        [InlineData(null, null, null, true, true)]               // AND: no filter passes
         [InlineData("RE5", "Berlin", "7", false, true)]          // OR: any matched filter passes
         [InlineData("ICE599", "Berlin", "5", false, true)]
         [InlineData("RE5", "Berlin", "5", false, false)]         // OR: none matched fails

@@ -258,9 +258,8 @@ namespace Departure
             // And Filter anwenden?
             if (stationSettings.UseAndFilter)
             {
-                // The branches are tested in this order. The final else also covers directions
-                // alone, directions with platforms but no trains, and no filter enabled; in all
-                // three it returns isDirection only.
+                // The branches are tested in this order. With no filter enabled every row passes,
+                // as in "or" mode.
                 if (stationSettings.UseTrainsFilter && !stationSettings.UseDirectionsFilter && !stationSettings.UsePlatformsFilter)
                 {
                     // Trains
@@ -307,10 +306,26 @@ namespace Departure
                     // Platforms
                     return isPlatform;
                 }
-                else
+                else if (!stationSettings.UseTrainsFilter && stationSettings.UseDirectionsFilter && stationSettings.UsePlatformsFilter)
+                {
+                    // Directions+Platforms
+                    if (isDirection)
+                    {
+                        return isPlatform;
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+                else if (stationSettings.UseDirectionsFilter)
                 {
                     // Directions
                     return isDirection;
+                }
+                else
+                {
+                    return true;
                 }
             }
             else // Or filter

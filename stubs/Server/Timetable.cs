@@ -149,7 +149,9 @@ namespace DepartureServer
                 if (useTrains && useDirections && usePlatforms) return isTrain && isDirection && isPlatform;
                 if (useTrains && !useDirections && usePlatforms) return isTrain && isPlatform;
                 if (!useTrains && !useDirections && usePlatforms) return isPlatform;
-                return isDirection;
+                if (!useTrains && useDirections && usePlatforms) return isDirection && isPlatform;
+                if (useDirections) return isDirection;
+                return true;
             }
             if (useTrains || useDirections || usePlatforms)
                 return isTrain || isDirection || isPlatform;
