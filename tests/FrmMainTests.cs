@@ -5,7 +5,9 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Windows.Forms;
+using DepartureServer;
 using GarnoRen.Utils;
 using Xunit;
 
@@ -215,6 +217,32 @@ namespace Departure.Tests
                     form.Close();
                 }
             });
+        }
+
+        [Fact]
+        public void AFailedUpdateGivesTheUpdateButtonBack()
+        {
+            frmMain form = StartWithStations(g => g.AutoConnect = true);
+            IWebProxy old = WebRequest.DefaultWebProxy;
+            // Nothing listens at the proxy, so the page request fails.
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Server.FreePort());
+            try
+            {
+                ctrlStation a = Station(form, "A");
+                Assert.True(TestSupport.Pump(() => !a.IsUpdating));
+                TestSupport.Call(form, "ctrlStationList_OnStationDblClicked", "A");
+                ctrlButton update = TestSupport.Get<ctrlButton>(form, "ctrlButtonStationUpdate");
+                SkinSettings skin = TestSupport.Get<SkinSettings>(form, "skin");
+                TestSupport.Call(form, "ctrlButton_OnButtonClicked", update);
+                Assert.Equal(skin.ButtonStopPath, update.ImagePath);
+                Assert.True(TestSupport.Pump(() => !a.IsUpdating));
+                Assert.Equal(skin.ButtonUpdatePath, update.ImagePath);
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = old;
+                form.Close();
+            }
         }
 
         [Fact]

@@ -642,6 +642,11 @@ namespace Departure
 				
 				// On error, Source carries the message, and it stays in the status line.
 				OnUpdateStatus(Source);
+
+				if (OnSetRefreshButton != null)
+				{
+					OnSetRefreshButton.Invoke(Name, true);
+				}
 			}
 
 		}
@@ -675,6 +680,11 @@ namespace Departure
 				kListControlStation.Visible = true;
 
 				System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
+
+				if (OnSetRefreshButton != null)
+				{
+					OnSetRefreshButton.Invoke(Name, true);
+				}
 
 				MessageBox.Show(Error, "An error occured");
 
