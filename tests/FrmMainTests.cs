@@ -72,6 +72,9 @@ namespace Departure.Tests
                 Assert.Equal("B", list[0].Key);
                 Assert.Equal("Aachen", ((ctrlStationListItem)list[0]).StationName);
                 Assert.Equal("Berlin", ((ctrlStationListItem)list.GetItemByKey("A")).StationName);
+                // Shrunk to its button row, the window leaves the list no height.
+                form.Height = form.Height - form.ClientSize.Height + 48;
+                Assert.Equal(0, list.Height);
             }
             finally
             {

@@ -286,7 +286,7 @@ namespace Departure
 		{
 			// The old buffer is freed first, so repeated resizes don't pile up bitmaps.
 			CleanupBackBuffer();
-			backBufferBitmap = new Bitmap(Bounds.Width, Bounds.Height);
+			backBufferBitmap = new Bitmap(Math.Max(1, Bounds.Width), Math.Max(1, Bounds.Height));
 			backBuffer = Graphics.FromImage(backBufferBitmap);
 		}
 		#endregion CreateBackBuffer

@@ -269,7 +269,7 @@ namespace Departure
         private void CreateBackBuffer()
         {
             CleanupBackBuffer();
-            backBufferBitmap = new Bitmap(this.Bounds.Width, this.Bounds.Height);
+            backBufferBitmap = new Bitmap(Math.Max(1, this.Bounds.Width), Math.Max(1, this.Bounds.Height));
             backBuffer = Graphics.FromImage(backBufferBitmap);
         }
         #endregion

@@ -331,8 +331,8 @@ namespace Departure
 		private void CreateBackBuffer()
 		{
 			CleanupBackBuffer();
-			this.backBufferBitmap = new Bitmap(this.Bounds.Width, 
-				this.Bounds.Height);
+			this.backBufferBitmap = new Bitmap(Math.Max(1, this.Bounds.Width), 
+				Math.Max(1, this.Bounds.Height));
 			this.backBuffer = Graphics.FromImage(this.backBufferBitmap);
 		}
 		#endregion Helper methods

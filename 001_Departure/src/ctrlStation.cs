@@ -866,8 +866,9 @@ namespace Departure
 		private void CreateBackBuffer() 
 		{
 			CleanupBackBuffer();
-			// The buffer matches Bounds, so it has to be recreated on every resize.
-			backBufferBitmap = new Bitmap( Bounds.Width, Bounds.Height );
+			// The buffer matches Bounds, so it has to be recreated on every resize. A zero size
+			// gets a 1 by 1 buffer, as new Bitmap throws on it.
+			backBufferBitmap = new Bitmap( Math.Max(1, Bounds.Width), Math.Max(1, Bounds.Height) );
 			backBuffer  = Graphics.FromImage( backBufferBitmap );
 		}
 

@@ -378,12 +378,13 @@ namespace Departure
         }
 
         /// <summary>
-        /// Bounds must be non-zero; a control with zero width or height makes new Bitmap throw.
+        /// A zero width or height, as a window shrunk to its button row gives, gets a 1 px buffer,
+        /// as new Bitmap throws on zero.
         /// </summary>
         private void CreateBackBuffer()
         {
             CleanupBackBuffer();
-            backBufferBitmap = new Bitmap(this.Bounds.Width, this.Bounds.Height);
+            backBufferBitmap = new Bitmap(Math.Max(1, this.Bounds.Width), Math.Max(1, this.Bounds.Height));
             backBuffer = Graphics.FromImage(backBufferBitmap);
         }
         #endregion

@@ -72,7 +72,7 @@ namespace Departure {
 
         private void CreateBackBuffer() {
             this.CleanupBackBuffer();
-            this.backBufferBitmap = new System.Drawing.Bitmap(this.Bounds.Width, this.Bounds.Height);
+            this.backBufferBitmap = new System.Drawing.Bitmap(Math.Max(1, this.Bounds.Width), Math.Max(1, this.Bounds.Height));
             this.backBuffer = System.Drawing.Graphics.FromImage(this.backBufferBitmap);
         }
 
