@@ -103,6 +103,9 @@ namespace Departure.Tests
                     cboChoose.SelectedIndex = 1;
                     Assert.Equal("Köln-Deutz", txtStation.Text);
                     Assert.Equal("1000002", TestSupport.Get<string>(form, "stationID"));
+                    // The next search clears the list, which on the device leaves no selection.
+                    cboChoose.SelectedIndex = -1;
+                    Assert.Equal("Köln-Deutz", txtStation.Text);
                 }
             });
         }

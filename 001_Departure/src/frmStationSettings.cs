@@ -333,12 +333,16 @@ namespace Departure
         private string stationID = "";
         /// <summary>
         /// Looks the id up by display name; with two stations of the same name, the one with the
-        /// lower id wins.
+        /// lower id wins. A new search clears the list, which leaves no selection and changes
+        /// nothing.
         /// </summary>
         private void cboChoose_SelectedIndexChanged(object sender, EventArgs e)
         {
-            txtStation.Text = cboChoose.SelectedItem.ToString();
-            stationID = stations.Keys[stations.IndexOfValue(cboChoose.SelectedItem.ToString())];
+            if (cboChoose.SelectedItem != null)
+            {
+                txtStation.Text = cboChoose.SelectedItem.ToString();
+                stationID = stations.Keys[stations.IndexOfValue(cboChoose.SelectedItem.ToString())];
+            }
         }
 
         /// <summary>
