@@ -220,8 +220,8 @@ namespace Departure
         public void saveSettings()
         {
             // The file path is rebuilt on every call, so changing SkinFile between calls saves to
-            // the new file. Every field currently held is written, including the paths built by
-            // getSettings.
+            // the new file. Every field currently held is written; button paths without the skin
+            // folder that getSettings puts in front, so that a reload builds the same paths.
             settings = new Settings(Utilities.AppPath() + "\\skins\\" + this.skinFile);
             settings.WriteColor("Main", "FontColor", this.fontColor);
             settings.WriteColor("Main", "LaterColor", this.laterColor);
@@ -234,13 +234,13 @@ namespace Departure
             settings.WriteString("Main", "FastAccessWide", this.fastAccessWidePath);
             settings.WriteString("Main", "BackGroundButton", this.backGroundButtonPath);
             settings.WriteString("Main", "BackGroundButtonSelected", this.backGroundButtonSelectedPath);
-            settings.WriteString("Main", "ButtonList", this.buttonListPath);
-            settings.WriteString("Main", "ButtonBack", this.buttonBackPath);
-            settings.WriteString("Main", "ButtonUpdate", this.buttonUpdatePath);
-            settings.WriteString("Main", "ButtonStop", this.buttonStopPath);
-            settings.WriteString("Main", "ButtonMenu", this.buttonMenuPath);
-            settings.WriteString("Main", "ButtonCountdown", this.buttonCountdownPath);
-            settings.WriteString("Main", "ButtonEmpty", this.buttonEmptyPath);
+            settings.WriteString("Main", "ButtonList", StoredPath(this.buttonListPath));
+            settings.WriteString("Main", "ButtonBack", StoredPath(this.buttonBackPath));
+            settings.WriteString("Main", "ButtonUpdate", StoredPath(this.buttonUpdatePath));
+            settings.WriteString("Main", "ButtonStop", StoredPath(this.buttonStopPath));
+            settings.WriteString("Main", "ButtonMenu", StoredPath(this.buttonMenuPath));
+            settings.WriteString("Main", "ButtonCountdown", StoredPath(this.buttonCountdownPath));
+            settings.WriteString("Main", "ButtonEmpty", StoredPath(this.buttonEmptyPath));
             settings.WriteString("Main", "BackGroundHeader", this.backGroundHeaderPath);
             settings.WriteString("Main", "BackGroundStatus", this.backGroundStatusPath);
             
@@ -281,30 +281,45 @@ namespace Departure
 
             // Laden der Bilddateien
             // Schrittweise, sodass bei einem Fehler immer ein Standartwert eingesetzt werden kann
-            try
-            {
-                // All nine images sit in one try block, so the first file that fails to load skips
-                // every later one. Each skipped field keeps its previous bitmap, which is the
-                // blank placeholder from the constructor unless an earlier load replaced it.
-                backGround = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundPath)));
-                backGroundItem = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundItemPath)));
-                backGroundItemSelected = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundItemSelectedPath)));
-                fastAccess = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + fastAccessPath)));
-                fastAccessWide = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + fastAccessWidePath)));
-                backGroundButton = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundButtonPath)));
-                backGroundButtonSelected = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundButtonSelectedPath)));
-                backGroundHeader = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundHeaderPath)));
-                backGroundStatus = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + backGroundStatusPath)));
-            }
-            catch
-            {
-                // The flag is only ever set here and is never cleared by a later successful load,
-                // so callers must reset HasLoadErrors themselves before loading again.
-                this.hasLoadErrors = true;
-            }
+            backGround = LoadImage(backGroundPath, backGround);
+            backGroundItem = LoadImage(backGroundItemPath, backGroundItem);
+            backGroundItemSelected = LoadImage(backGroundItemSelectedPath, backGroundItemSelected);
+            fastAccess = LoadImage(fastAccessPath, fastAccess);
+            fastAccessWide = LoadImage(fastAccessWidePath, fastAccessWide);
+            backGroundButton = LoadImage(backGroundButtonPath, backGroundButton);
+            backGroundButtonSelected = LoadImage(backGroundButtonSelectedPath, backGroundButtonSelected);
+            backGroundHeader = LoadImage(backGroundHeaderPath, backGroundHeader);
+            backGroundStatus = LoadImage(backGroundStatusPath, backGroundStatus);
 
         }
         #endregion
+
+        /// <summary>
+        /// One image of the skin's folder. An image that fails to load keeps the bitmap held
+        /// before, which is the blank placeholder from the constructor, and sets the flag; the
+        /// other images load all the same. The flag is never cleared by a later successful load,
+        /// so callers must reset HasLoadErrors themselves before loading again.
+        /// </summary>
+        private Bitmap LoadImage(string path, Bitmap current)
+        {
+            try
+            {
+                return new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\") + path)));
+            }
+            catch
+            {
+                this.hasLoadErrors = true;
+                return current;
+            }
+        }
+
+        /// <summary>
+        /// A button path as the skin file holds it, without the skin folder in front.
+        /// </summary>
+        private string StoredPath(string path)
+        {
+            return path == null ? null : path.Replace(Utilities.AppPath() + "\\skins\\" + this.skinFile.Replace(".skin", "\\"), "");
+        }
     }
 
 }
