@@ -17,7 +17,12 @@ namespace Departure {
                 return selectedIndex;
             }
             set {
-                selectedIndex = value;
+                // Subscribers hear of each change of the selected page.
+                if (selectedIndex != value) {
+                    selectedIndex = value;
+                    if (SelectedIndexChangedEvent != null)
+                        SelectedIndexChangedEvent(this, EventArgs.Empty);
+                }
             }
         }
 
@@ -108,6 +113,12 @@ namespace Departure {
             if (tabRect.Contains(mouseDown)) {
                 mouseTab.X = e.X;
                 mouseTab.Y = e.Y;
+                // The finger is lifted over the tab that the preview shows, which selects it.
+                if (ctrlTabPageCollection.Count > 0) {
+                    getTabNameString();
+                    if (tabItem >= 0 && ctrlTabPageCollection.Count > tabItem)
+                        this.SelectedIndex = tabItem;
+                }
             }
             // When the control is taller than the strip, this puts the press point above the
             // strip, so the preview hides and later moves stop tracking.
@@ -137,8 +148,9 @@ namespace Departure {
                 int controlWidth = 0;
                 if (ctrlTabPageCollection.Count > 0)
                     controlWidth = this.ClientRectangle.Width / ctrlTabPageCollection.Count;
-                for (int i = 1; i < ctrlTabPageCollection.Count; ++i)
-                    this.backBuffer.DrawLine(new Pen(Color.WhiteSmoke), i * controlWidth, tabRect.Y, i * controlWidth, tabRect.Y + tabRect.Height);
+                using (Pen pen = new Pen(Color.WhiteSmoke))
+                    for (int i = 1; i < ctrlTabPageCollection.Count; ++i)
+                        this.backBuffer.DrawLine(pen, i * controlWidth, tabRect.Y, i * controlWidth, tabRect.Y + tabRect.Height);
 
                 // The page count check matters because getTabNameString divides by the page count.
                 if (tabRect.Contains(mouseDown) && ctrlTabPageCollection.Count > 0)
@@ -155,7 +167,8 @@ namespace Departure {
 
             // Selected tab name
             using (Font f = GarnoRen.Utils.Utilities.AppropriateFont(g, 5f, 200f, new Size(bounds.Width, bounds.Height), getTabNameString(), this.Font, out extent))
-                g.DrawString(getTabNameString(), f, new SolidBrush(Color.WhiteSmoke), (bounds.Width - extent.Width) / 2f, (bounds.Height - extent.Height) / 2f);
+            using (SolidBrush brush = new SolidBrush(Color.WhiteSmoke))
+                g.DrawString(getTabNameString(), f, brush, (bounds.Width - extent.Width) / 2f, (bounds.Height - extent.Height) / 2f);
         }
 
         //Determines an appropriately size font for drawing a string.  
@@ -210,6 +223,8 @@ namespace Departure {
         }
 
         protected override void Dispose(bool disposing) {
+            this.CleanupBackBuffer();
+
             if (disposing && (components != null)) {
                 components.Dispose();
             }
