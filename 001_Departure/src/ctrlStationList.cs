@@ -141,14 +141,14 @@ namespace Departure
         }
 
         /// <summary>
-        /// BackGround is not read here, so rectangleImageBG stays empty until OnResize or the
-        /// SkinSettings setter runs.
+        /// The SkinSettings setter gives the list, both labels and the background their skin, so
+        /// it runs after InitializeComponent.
         /// </summary>
         public ctrlStationList(SkinSettings skinSettings, bool vga)
         {
             InitializeComponent();
  
-            this.skinSettings = skinSettings;
+            this.SkinSettings = skinSettings;
 
             this.vga = vga;
             this.kListControlStation.VGA = vga;
@@ -251,8 +251,8 @@ namespace Departure
         }
 
         /// <summary>
-        /// Only raises the event when the sender is another ctrlStationList, so a double click
-        /// coming from the list itself is ignored.
+        /// Only raises the event when the sender is a ctrlStationList. KListControl raises it with
+        /// its Parent, this control, as sender.
         /// </summary>
         private void kListControlStation_OnItemDoubleClicked(object sender, EventArgs e)
         {
@@ -336,21 +336,24 @@ namespace Departure
             {
                 backBuffer.DrawImage(skinSettings.BackGround, this.ClientRectangle, rectangleImageBG, GraphicsUnit.Pixel);
                 
-                if (vga)
+                using (SolidBrush brush = new SolidBrush(skinSettings.FontColor))
                 {
-                    backBuffer.DrawString(status, 
-                        this.Font, 
-                        new SolidBrush(skinSettings.FontColor), 
-                        1, 
-                        this.Bounds.Height-32);
-                }
-                else
-                {
-                    backBuffer.DrawString(status, 
-                        this.Font, 
-                        new SolidBrush(skinSettings.FontColor), 
-                        1, 
-                        this.Bounds.Height-16);
+                    if (vga)
+                    {
+                        backBuffer.DrawString(status, 
+                            this.Font, 
+                            brush, 
+                            1, 
+                            this.Bounds.Height-32);
+                    }
+                    else
+                    {
+                        backBuffer.DrawString(status, 
+                            this.Font, 
+                            brush, 
+                            1, 
+                            this.Bounds.Height-16);
+                    }
                 }
 
                 e.Graphics.DrawImage(backBufferBitmap, 0, 0);
