@@ -212,17 +212,19 @@ namespace Departure
         }
 
         /// <summary>
-        /// The old bitmap is disposed before the new one is loaded; if new Bitmap throws, the field
-        /// still points to the disposed bitmap.
+        /// The old bitmap is disposed once the new one has loaded; if new Bitmap throws, the field
+        /// keeps the old bitmap.
         /// </summary>
         public void LoadBackGround(string filename)
         {
+            Bitmap bitmap = new Bitmap(filename);
+
             if (backGround != null)
             {
                 backGround.Dispose();
             }
 
-            backGround = new Bitmap(filename);
+            backGround = bitmap;
         }
 
         public void LoadBackGroundHeader()
@@ -231,16 +233,18 @@ namespace Departure
         }
 
         /// <summary>
-        /// Disposes the old header bitmap first, the same way as LoadBackGround.
+        /// Replaces the header bitmap the same way as LoadBackGround.
         /// </summary>
         public void LoadBackGroundHeader(string filename)
         {
+            Bitmap bitmap = new Bitmap(filename);
+
             if (backGroundHeader != null)
             {
                 backGroundHeader.Dispose();
             }
 
-            backGroundHeader = new Bitmap(filename);
+            backGroundHeader = bitmap;
         }
 
         public void LoadBackGroundStatus()
@@ -249,16 +253,18 @@ namespace Departure
         }
 
         /// <summary>
-        /// Disposes the old status bitmap first, the same way as LoadBackGround.
+        /// Replaces the status bitmap the same way as LoadBackGround.
         /// </summary>
         public void LoadBackGroundStatus(string filename)
         {
+            Bitmap bitmap = new Bitmap(filename);
+
             if (backGroundStatus != null)
             {
                 backGroundStatus.Dispose();
             }
 
-            backGroundStatus = new Bitmap(filename);
+            backGroundStatus = bitmap;
         }
 
         #endregion
