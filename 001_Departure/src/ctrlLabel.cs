@@ -55,7 +55,9 @@ namespace Departure
 			this.text = text;
 			this.vga = vga;
 			// Assigned before InitializeComponent, because setting Size there raises OnResize,
-			// which reads imageBG's size and builds the back buffer.
+			// which reads imageBG's size and builds the back buffer. It replaces the label's own
+			// blank bitmap, which is freed.
+			this.imageBG.Dispose();
 			this.imageBG = Background;
 			InitializeComponent();
 			this.CreateBackBuffer();
@@ -77,6 +79,11 @@ namespace Departure
 				{
 					components.Dispose();
 				}
+				// The back buffer, brush and string format are the label's own; the background
+				// image is the skin's.
+				CleanupBackBuffer();
+				drawStringBrush.Dispose();
+				m_stringFormat.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -238,6 +245,7 @@ namespace Departure
 				if(skinSettings != null)
 				{
 					this.ForeColor = skinSettings.FontColor;
+					drawStringBrush.Dispose();
 					drawStringBrush  = new SolidBrush(skinSettings.FontColor);
 				}
 				this.Invalidate();
