@@ -237,7 +237,7 @@ namespace Departure
 			RefreshList();
 		}
 
-		/// <summary>A row that is not in the list, or null, is ignored.</summary>
+		/// <summary>A row that is not in the list, or null, is ignored; a removed row is disposed.</summary>
 		public void RemoveItem(IKListItem item)
 		{
 			lock (itemsLock)
@@ -250,6 +250,7 @@ namespace Departure
 				{
 					SetSelection(null);
 				}
+				DisposeItem(item);
 				Reindex();
 			}
 			RefreshList();
@@ -260,10 +261,27 @@ namespace Departure
 			lock (itemsLock)
 			{
 				SetSelection(null);
+				foreach (IKListItem item in items)
+				{
+					DisposeItem(item);
+				}
 				items.Clear();
 				scrollOffset = 0;
 			}
 			RefreshList();
+		}
+
+		/// <summary>
+		/// A row that the list drops frees what it holds, if it is IDisposable. Call inside the
+		/// lock, so no paint is drawing it.
+		/// </summary>
+		private static void DisposeItem(IKListItem item)
+		{
+			IDisposable disposable = item as IDisposable;
+			if (disposable != null)
+			{
+				disposable.Dispose();
+			}
 		}
 
 		/// <summary>The number of rows in the column (the rows with that XIndex).</summary>

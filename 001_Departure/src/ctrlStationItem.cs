@@ -126,12 +126,22 @@ namespace Departure
 		}
 
         /// <summary>
-        /// Disposing only drops the parent reference. After that Render becomes a no-op, but the
-        /// item still holds its values.
+        /// Disposing drops the parent reference and frees the brushes and fonts. After that Render
+        /// becomes a no-op, but the item still holds its values.
         /// </summary>
         public virtual void Dispose()
         {
             m_parent = null;
+            if (solidBrushFontColor != null)
+            {
+                solidBrushFontColor.Dispose();
+                solidBrushLaterColor.Dispose();
+            }
+            if (fontTime != null)
+            {
+                fontTime.Dispose();
+                fontTrain.Dispose();
+            }
         }
 		public void SetFontStyle()
 		{
@@ -148,7 +158,7 @@ namespace Departure
 			if(m_parent != null)
 			{
                 // The VGA and non-VGA branches draw the same layout. Every offset in the VGA
-                // branch is double the other one (4/2, 24/12, 56/28, 28/14), so change both
+                // branch is double the other one (4/2, 24/12, 56/28, 28/14, 36/18), so change both
                 // branches together.
                 if (vga)
                 {
@@ -195,7 +205,7 @@ namespace Departure
                     }
                     // The text starts 56 px right of the row edge, past the icon, and 28 px below
                     // the time line. It keeps 8 px of right margin (56 + 8 = 64).
-                    textBounds = new Rectangle(bounds.X + 56, bounds.Y + 28, bounds.Width - 64, bounds.Height - 18);
+                    textBounds = new Rectangle(bounds.X + 56, bounds.Y + 28, bounds.Width - 64, bounds.Height - 36);
                     // The train and direction go on the first line and the platform on the second.
                     // NoWrap keeps each line from wrapping inside textBounds.
                     g.DrawString(train + " - " + direction + "\r\n" + platform, fontTrain, solidBrushFontColor, textBounds, m_stringFormat);
