@@ -194,11 +194,14 @@ namespace Departure
                         }
                         if (selected)
                         {
-                            backBuffer.DrawLine(new Pen(skinSettings.FontColor),
-                                0,
-                                Height - 1,
-                                Width,
-                                Height - 1);
+                            using (Pen pen = new Pen(skinSettings.FontColor))
+                            {
+                                backBuffer.DrawLine(pen,
+                                    0,
+                                    Height - 1,
+                                    Width,
+                                    Height - 1);
+                            }
                         }
 						hdcDest = IntPtr.Zero;
 						// The HDC must be released before the back buffer or its bitmap is used

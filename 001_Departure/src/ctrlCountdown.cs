@@ -145,6 +145,9 @@ namespace Departure
             if (backBuffer != null)
             {
                 SizeF textSize;
+                // One brush a colour for this paint, freed at its end.
+                SolidBrush fontBrush = new SolidBrush(skinSettings.FontColor);
+                SolidBrush laterBrush = new SolidBrush(skinSettings.LaterColor);
 
                 if (vga)
                 {
@@ -157,14 +160,14 @@ namespace Departure
                         // bottom.
                         using (Font FitFont = Utilities.AppropriateFont(backBuffer, 5, 200, new Size(this.Bounds.Width, 32), this.trainText, this.Font, out textSize))
                         {
-                            backBuffer.DrawString(this.trainText, FitFont, new SolidBrush(skinSettings.FontColor), (this.Bounds.Width - textSize.Width) / 2, (32 - textSize.Height) / 2);
+                            backBuffer.DrawString(this.trainText, FitFont, fontBrush, (this.Bounds.Width - textSize.Width) / 2, (32 - textSize.Height) / 2);
                         }
                     }
 
                     string datestr = DateTime.Now.ToString();
                     using (Font FitFont = Utilities.AppropriateFont(backBuffer, 5, 200, new Size(this.Bounds.Width, 32), datestr, this.Font, out textSize))
                     {
-                        backBuffer.DrawString(datestr, FitFont, new SolidBrush(skinSettings.FontColor), (this.Bounds.Width - textSize.Width) / 2, (32 - textSize.Height) / 2 + 32);
+                        backBuffer.DrawString(datestr, FitFont, fontBrush, (this.Bounds.Width - textSize.Width) / 2, (32 - textSize.Height) / 2 + 32);
                     }
 
                     // The countdown gets the height left over after three bands, e.g. 268 - 96 =
@@ -173,17 +176,17 @@ namespace Departure
                     {
                         if (laterText == "")
                         {
-                            backBuffer.DrawString(this.alarmText, FitFont, new SolidBrush(skinSettings.FontColor), (this.Bounds.Width - textSize.Width) / 2, (this.Bounds.Height - textSize.Height) / 2);
+                            backBuffer.DrawString(this.alarmText, FitFont, fontBrush, (this.Bounds.Width - textSize.Width) / 2, (this.Bounds.Height - textSize.Height) / 2);
                         }
                         else
                         {
-                            backBuffer.DrawString(this.alarmText, FitFont, new SolidBrush(skinSettings.LaterColor), (this.Bounds.Width - textSize.Width) / 2, (this.Bounds.Height - textSize.Height) / 2);
+                            backBuffer.DrawString(this.alarmText, FitFont, laterBrush, (this.Bounds.Width - textSize.Width) / 2, (this.Bounds.Height - textSize.Height) / 2);
                         }
                     }
 
                     using (Font FitFont = Utilities.AppropriateFont(backBuffer, 5, 200, new Size(this.Bounds.Width, 32), this.laterText, this.Font, out textSize))
                     {
-                        backBuffer.DrawString(this.laterText, FitFont, new SolidBrush(skinSettings.LaterColor), (this.Bounds.Width - textSize.Width) / 2, this.Bounds.Height - textSize.Height);
+                        backBuffer.DrawString(this.laterText, FitFont, laterBrush, (this.Bounds.Width - textSize.Width) / 2, this.Bounds.Height - textSize.Height);
                     }
 
                     e.Graphics.DrawImage(backBufferBitmap, 0, 0);
@@ -198,35 +201,38 @@ namespace Departure
                     {
                         using (Font FitFont = Utilities.AppropriateFont(backBuffer, 5, 200, new Size(this.Bounds.Width, 16), this.trainText, this.Font, out textSize))
                         {
-                            backBuffer.DrawString(this.trainText, FitFont, new SolidBrush(skinSettings.FontColor), (this.Bounds.Width - textSize.Width) / 2, (16 - textSize.Height) / 2);
+                            backBuffer.DrawString(this.trainText, FitFont, fontBrush, (this.Bounds.Width - textSize.Width) / 2, (16 - textSize.Height) / 2);
                         }
                     }
 
                     string datestr = DateTime.Now.ToString();
                     using (Font FitFont = Utilities.AppropriateFont(backBuffer, 5, 200, new Size(this.Bounds.Width, 16), datestr, this.Font, out textSize))
                     {
-                        backBuffer.DrawString(datestr, FitFont, new SolidBrush(skinSettings.FontColor), (this.Bounds.Width - textSize.Width) / 2, (16 - textSize.Height) / 2 + 16);
+                        backBuffer.DrawString(datestr, FitFont, fontBrush, (this.Bounds.Width - textSize.Width) / 2, (16 - textSize.Height) / 2 + 16);
                     }
 
                     using (Font FitFont = Utilities.AppropriateFont(backBuffer, 5, 200, new Size(this.Size.Width, this.Bounds.Height - 48), this.alarmText, this.Font, out textSize))
                     {
                         if (laterText == "")
                         {
-                            backBuffer.DrawString(this.alarmText, FitFont, new SolidBrush(skinSettings.FontColor), (this.Bounds.Width - textSize.Width) / 2, (this.Bounds.Height - textSize.Height) / 2);
+                            backBuffer.DrawString(this.alarmText, FitFont, fontBrush, (this.Bounds.Width - textSize.Width) / 2, (this.Bounds.Height - textSize.Height) / 2);
                         }
                         else
                         {
-                            backBuffer.DrawString(this.alarmText, FitFont, new SolidBrush(skinSettings.LaterColor), (this.Bounds.Width - textSize.Width) / 2, (this.Bounds.Height - textSize.Height) / 2);
+                            backBuffer.DrawString(this.alarmText, FitFont, laterBrush, (this.Bounds.Width - textSize.Width) / 2, (this.Bounds.Height - textSize.Height) / 2);
                         }
                     }
 
                     using (Font FitFont = Utilities.AppropriateFont(backBuffer, 5, 200, new Size(this.Bounds.Width, 16), this.laterText, this.Font, out textSize))
                     {
-                        backBuffer.DrawString(this.laterText, FitFont, new SolidBrush(skinSettings.LaterColor), (this.Bounds.Width - textSize.Width) / 2, this.Bounds.Height - textSize.Height);
+                        backBuffer.DrawString(this.laterText, FitFont, laterBrush, (this.Bounds.Width - textSize.Width) / 2, this.Bounds.Height - textSize.Height);
                     }
 
                     e.Graphics.DrawImage(backBufferBitmap, 0, 0);
                 }
+
+                fontBrush.Dispose();
+                laterBrush.Dispose();
             }
             else
             {

@@ -830,15 +830,18 @@ namespace Departure
 				// The whole skin background image is stretched over the client area.
 				backBuffer.DrawImage(skinSettings.BackGround, ClientRectangle, rectangleImageBG, GraphicsUnit.Pixel);
 
-				if (vga)
+				using (SolidBrush brush = new SolidBrush(skinSettings.FontColor))
 				{
-					// The status line sits one line above the bottom edge: 32 px in VGA, 16 px
-					// otherwise.
-					backBuffer.DrawString(status, Font, new SolidBrush(skinSettings.FontColor), 1, Bounds.Height - 32);
-				}
-				else
-				{
-					backBuffer.DrawString(status, Font, new SolidBrush(skinSettings.FontColor), 1, Bounds.Height - 16);
+					if (vga)
+					{
+						// The status line sits one line above the bottom edge: 32 px in VGA, 16 px
+						// otherwise.
+						backBuffer.DrawString(status, Font, brush, 1, Bounds.Height - 32);
+					}
+					else
+					{
+						backBuffer.DrawString(status, Font, brush, 1, Bounds.Height - 16);
+					}
 				}
 
 				e.Graphics.DrawImage(backBufferBitmap, 0, 0);
