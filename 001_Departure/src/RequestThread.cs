@@ -67,16 +67,19 @@ namespace Departure
                     request.Headers.Add(m_additionalHeader);
                 }
 
-                // Der Webrequest der ausgeführt wird.
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                // Der Webrequest der ausgeführt wird. The response is closed however the read
+                // ends.
+                string responseString;
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                {
+                    // Ergebnis vom HTTP request streamen
+                    StreamReader reader = new StreamReader(response.GetResponseStream());
+                    // Datei auslesen
+                    responseString = reader.ReadToEnd();
 
-                // Ergebnis vom HTTP request streamen
-                StreamReader reader = new StreamReader(response.GetResponseStream());
-                // Datei auslesen
-                string responseString = reader.ReadToEnd();
-
-                // Reader schließen
-                reader.Close();
+                    // Reader schließen
+                    reader.Close();
+                }
 
                 // BeginInvoke does not wait, so this thread ends without waiting for the UI to
                 // handle the result.
@@ -84,6 +87,13 @@ namespace Departure
             }
             catch (System.Exception ex)
             {
+                // An HTTP error status comes with a response of its own, which is closed too.
+                WebException webException = ex as WebException;
+                if (webException != null && webException.Response != null)
+                {
+                    webException.Response.Close();
+                }
+
                 // All failures, including timeouts and HTTP error codes, end up here as a message
                 // with the error flag set. A control disposed with its closed form takes no
                 // report; BeginInvoke would throw.

@@ -519,10 +519,11 @@ namespace Departure
 			{
 				String Url = "";
 			
-				// If there is no StationID, the station name is used as the board input.
+				// If there is no StationID, the station name is used as the board input, escaped as
+				// the search escapes it.
 				if (stationSettings.StationID == "") 
 				{
-					Url = "http://mobile.bahn.de/bin/mobil/bhftafel.exe/en?input=" + stationSettings.Station + "&time=actual&boardType=dep" + stationSettings.Transfers + "&start=Suchen&ao=yes";
+					Url = "http://mobile.bahn.de/bin/mobil/bhftafel.exe/en?input=" + Uri.EscapeDataString(stationSettings.Station) + "&time=actual&boardType=dep" + stationSettings.Transfers + "&start=Suchen&ao=yes";
 				}
 				else
 				{

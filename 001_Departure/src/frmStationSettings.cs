@@ -205,8 +205,9 @@ namespace Departure
                     }
                     else
                     {
+                        // The name is escaped, so characters such as '&', '#' and '+' stay in it.
                         request = (HttpWebRequest)HttpWebRequest.Create("http://mobile.bahn.de/bin/mobil/bhftafel.exe/en?input=" +
-                            txtStation.Text + "&time=actual&boardType=dep&productsFilter=0000001000000000&start=Suchen&boardType=Abfahrt&ao=yes");
+                            Uri.EscapeDataString(txtStation.Text) + "&time=actual&boardType=dep&productsFilter=0000001000000000&start=Suchen&boardType=Abfahrt&ao=yes");
                         request.Credentials = CredentialCache.DefaultCredentials;
                         request.KeepAlive = true;
                         request.Method = "GET";
@@ -217,11 +218,15 @@ namespace Departure
                         if (generalSettings.HTTPHeader != "")
                             request.Headers.Add(generalSettings.HTTPHeader);
 
-                        HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                        System.IO.StreamReader sr = new System.IO.StreamReader(response.GetResponseStream());
+                        // The response is closed however the read ends.
+                        string html;
+                        using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                        {
+                            System.IO.StreamReader sr = new System.IO.StreamReader(response.GetResponseStream());
 
-                        string html = sr.ReadToEnd();
-                        sr.Close();
+                            html = sr.ReadToEnd();
+                            sr.Close();
+                        }
 
                         if (html.IndexOf("Your input is ambiguous.") >= 0)
                         {
@@ -270,8 +275,10 @@ namespace Departure
                                 // the first '&'.
                                 txtStation.Text = Utilities.ClearText(matchStartStation.Groups["Name"].Value.Replace("%23", "#").Split('#')[0]);
                                 stationID = matchStartStation.Groups["Name"].Value.Replace("%23", "#").Split('#')[1];
+                                lblChoose.Text = "Station found.";
                             }
-                            lblChoose.Text = "Station found.";
+                            else
+                                lblChoose.Text = "Error.";
                         }
 
 
@@ -281,6 +288,12 @@ namespace Departure
             }
             catch (Exception ex)
             {
+                // An HTTP error status comes with a response of its own, which is closed too.
+                WebException webException = ex as WebException;
+                if (webException != null && webException.Response != null)
+                {
+                    webException.Response.Close();
+                }
                 Cursor.Current = Cursors.Default;
                 MessageBox.Show(ex.Message, "An error occured");
             }
