@@ -48,7 +48,7 @@ namespace Departure
                 sb.AppendLine("Model: " + Model);
                 sb.AppendLine("Type: " + Platform.GetDeviceType());
                 sb.AppendLine("OS: " + System.Environment.OSVersion.Platform.ToString() + " " + System.Environment.OSVersion.Version.ToString() + " (Build " + System.Environment.OSVersion.Version.Build.ToString() + "." + Platform.GetAKUVersion()  + ")");
-                sb.AppendLine("Resolution: " + System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height.ToString() + "x" + System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width.ToString());
+                sb.AppendLine("Resolution: " + System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width.ToString() + "x" + System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height.ToString());
                 GarnoRen.Utils.Utilities.MemoryStatus MemStatus = new GarnoRen.Utils.Utilities.MemoryStatus();
                 // Memory lines are written only when the status call returns true; otherwise the
                 // report ends after the resolution.

@@ -379,15 +379,19 @@ namespace Departure
         }
 
         /// <summary>
-        /// Drops past departures from every station that is not currently updating.
+        /// Drops past departures from every station that is not currently updating. This runs on
+        /// the worker's thread, so it holds the lock that adding and removing a station take.
         /// </summary>
         private void backgroundWorkerRemove_DoWork(object sender, DoWorkEventArgs e)
         {
-            for (int i = 0; i < this.stations.Count; i++)
+            lock (this.stations)
             {
-                if (!this.stations.Values[i].IsUpdating)
+                for (int i = 0; i < this.stations.Count; i++)
                 {
-                    this.stations.Values[i].RemovePastDepartures();
+                    if (!this.stations.Values[i].IsUpdating)
+                    {
+                        this.stations.Values[i].RemovePastDepartures();
+                    }
                 }
             }
         }
