@@ -325,6 +325,7 @@ namespace Departure
                 }
                 else
                 {
+                    // No filter
                     return true;
                 }
             }
