@@ -9,4 +9,4 @@ dotnet build -v q -nologo Departure.sln
 mono stubs/Server/bin/Debug/net48/DepartureServer.exe "$PORT" &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
-http_proxy=http://127.0.0.1:$PORT MONO_IOMAP=all mono 001_Departure/bin/Debug/net48/Departure.exe
+http_proxy=http://127.0.0.1:$PORT MONO_IOMAP=all mono Departure/bin/Debug/net48/Departure.exe
