@@ -324,7 +324,7 @@ namespace Departure.Tests
                     TestSupport.Call(form, "OnKeyDown", new KeyEventArgs(key == 'L' ? Keys.Left : Keys.Right));
                     visited += TestSupport.Get<ctrlButton>(form, "selectedButton").Name.Replace("ctrlButtonMain", "") + " ";
                 }
-                Assert.Equal("Countdown UpdateAll Menu Menu UpdateAll Countdown StationList Dunno Dunno StationList ", visited);
+                Assert.Equal("Countdown UpdateAll Menu Menu UpdateAll Countdown StationList Empty Empty StationList ", visited);
             }
             finally
             {

@@ -95,9 +95,9 @@ namespace Departure
             this.ctrlButtonMainUpdateAll.SkinSettings = this.skin;
             this.ctrlButtonMainUpdateAll.VGA = this.vga;
             this.ctrlButtonMainUpdateAll.ImagePath = this.skin.ButtonUpdatePath;
-            this.ctrlButtonMainDunno.SkinSettings = this.skin;
-            this.ctrlButtonMainDunno.VGA = this.vga;
-            this.ctrlButtonMainDunno.ImagePath = this.skin.ButtonEmptyPath;
+            this.ctrlButtonMainEmpty.SkinSettings = this.skin;
+            this.ctrlButtonMainEmpty.VGA = this.vga;
+            this.ctrlButtonMainEmpty.ImagePath = this.skin.ButtonEmptyPath;
             this.ctrlButtonMainMenu.SkinSettings = this.skin;
             this.ctrlButtonMainMenu.VGA = this.vga;
             this.ctrlButtonMainMenu.ImagePath = this.skin.ButtonMenuPath;
@@ -160,9 +160,9 @@ namespace Departure
         {
             int width = base.Width / 5;
 
-            this.ctrlButtonMainDunno.Left = 0;
-            this.ctrlButtonMainDunno.Width = width;
-            this.ctrlButtonMainStationList.Left = this.ctrlButtonMainDunno.Left + width;
+            this.ctrlButtonMainEmpty.Left = 0;
+            this.ctrlButtonMainEmpty.Width = width;
+            this.ctrlButtonMainStationList.Left = this.ctrlButtonMainEmpty.Left + width;
             this.ctrlButtonMainStationList.Width = width;
             this.ctrlButtonMainCountdown.Left = this.ctrlButtonMainStationList.Left + width;
             this.ctrlButtonMainCountdown.Width = width;
@@ -249,8 +249,8 @@ namespace Departure
                 this.ctrlButtonMainStationList.ImagePath = this.skin.ButtonListPath;
                 this.ctrlButtonMainCountdown.SkinSettings = this.skin;
                 this.ctrlButtonMainCountdown.ImagePath = this.skin.ButtonCountdownPath;
-                this.ctrlButtonMainDunno.SkinSettings = this.skin;
-                this.ctrlButtonMainDunno.ImagePath = this.skin.ButtonEmptyPath;
+                this.ctrlButtonMainEmpty.SkinSettings = this.skin;
+                this.ctrlButtonMainEmpty.ImagePath = this.skin.ButtonEmptyPath;
                 this.ctrlButtonMainUpdateAll.SkinSettings = this.skin;
                 this.ctrlButtonMainUpdateAll.ImagePath = this.skin.ButtonUpdatePath;
                 this.ctrlButtonMainMenu.SkinSettings = this.skin;
@@ -708,13 +708,13 @@ namespace Departure
                 {
                     this.selectedButton.Selected = false;
                 }
-                if (this.selectedButton == this.ctrlButtonMainDunno)
+                if (this.selectedButton == this.ctrlButtonMainEmpty)
                 {
-                    this.selectedButton = this.ctrlButtonMainDunno;
+                    this.selectedButton = this.ctrlButtonMainEmpty;
                 }
                 else if (this.selectedButton == this.ctrlButtonMainStationList)
                 {
-                    this.selectedButton = this.ctrlButtonMainDunno;
+                    this.selectedButton = this.ctrlButtonMainEmpty;
                 }
                 else if (this.selectedButton == this.ctrlButtonMainCountdown)
                 {
@@ -760,7 +760,7 @@ namespace Departure
                 {
                     this.selectedButton.Selected = false;
                 }
-                if (this.selectedButton == this.ctrlButtonMainDunno)
+                if (this.selectedButton == this.ctrlButtonMainEmpty)
                 {
                     this.selectedButton = this.ctrlButtonMainStationList;
                 }
@@ -810,7 +810,7 @@ namespace Departure
 
         /// <summary>
         /// The dispatch uses the control Name strings set in InitializeComponent, so renaming a
-        /// button means updating its case. ctrlButtonMainDunno has no case, so clicking it only
+        /// button means updating its case. ctrlButtonMainEmpty has no case, so clicking it only
         /// moves the selection.
         /// </summary>
         private void ctrlButton_OnButtonClicked(ctrlButton sender)
@@ -959,7 +959,7 @@ namespace Departure
         private ctrlButton ctrlButtonMainUpdateAll;
         private ctrlButton ctrlButtonMainCountdown;
         private ctrlButton ctrlButtonMainMenu;
-        private ctrlButton ctrlButtonMainDunno;
+        private ctrlButton ctrlButtonMainEmpty;
         private ctrlStationList ctrlStationList;
         private ctrlButton ctrlButtonStationMenu;
         private ctrlButton ctrlButtonStationDepartures;
@@ -1001,7 +1001,7 @@ namespace Departure
             this.panelMainButtons = new System.Windows.Forms.Panel();
             this.ctrlButtonMainMenu = new ctrlButton();
             this.ctrlButtonMainUpdateAll = new ctrlButton();
-            this.ctrlButtonMainDunno = new ctrlButton();
+            this.ctrlButtonMainEmpty = new ctrlButton();
             this.ctrlButtonMainCountdown = new ctrlButton();
             this.ctrlButtonMainStationList = new ctrlButton();
             this.contextMenuMainView = new System.Windows.Forms.ContextMenu();
@@ -1077,7 +1077,7 @@ namespace Departure
             // 
             this.panelMainButtons.Controls.Add(this.ctrlButtonMainMenu);
             this.panelMainButtons.Controls.Add(this.ctrlButtonMainUpdateAll);
-            this.panelMainButtons.Controls.Add(this.ctrlButtonMainDunno);
+            this.panelMainButtons.Controls.Add(this.ctrlButtonMainEmpty);
             this.panelMainButtons.Controls.Add(this.ctrlButtonMainCountdown);
             this.panelMainButtons.Controls.Add(this.ctrlButtonMainStationList);
             this.panelMainButtons.Dock = System.Windows.Forms.DockStyle.Bottom;
@@ -1101,13 +1101,13 @@ namespace Departure
             this.ctrlButtonMainUpdateAll.TabIndex = 2;
             this.ctrlButtonMainUpdateAll.OnButtonClicked += new ctrlButton.ButtonClickedEventHandler(this.ctrlButton_OnButtonClicked);
             // 
-            // ctrlButtonMainDunno
+            // ctrlButtonMainEmpty
             // 
-            this.ctrlButtonMainDunno.Location = new System.Drawing.Point(96, 0);
-            this.ctrlButtonMainDunno.Name = "ctrlButtonMainDunno";
-            this.ctrlButtonMainDunno.Size = new System.Drawing.Size(48, 48);
-            this.ctrlButtonMainDunno.TabIndex = 3;
-            this.ctrlButtonMainDunno.OnButtonClicked += new ctrlButton.ButtonClickedEventHandler(this.ctrlButton_OnButtonClicked);
+            this.ctrlButtonMainEmpty.Location = new System.Drawing.Point(96, 0);
+            this.ctrlButtonMainEmpty.Name = "ctrlButtonMainEmpty";
+            this.ctrlButtonMainEmpty.Size = new System.Drawing.Size(48, 48);
+            this.ctrlButtonMainEmpty.TabIndex = 3;
+            this.ctrlButtonMainEmpty.OnButtonClicked += new ctrlButton.ButtonClickedEventHandler(this.ctrlButton_OnButtonClicked);
             // 
             // ctrlButtonMainCountdown
             // 
