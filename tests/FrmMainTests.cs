@@ -294,7 +294,7 @@ namespace Departure.Tests
                     }
                 };
                 timer.Start();
-                TestSupport.Call(form, "mniSettings_Click", form, EventArgs.Empty);
+                TestSupport.Call(form, "mniGeneralSettings_Click", form, EventArgs.Empty);
 
                 List<Control> skinned = new List<Control> { TestSupport.Get<ctrlStationList>(form, "ctrlStationList"),
                     TestSupport.Get<ctrlCountdown>(form, "ctrlCountdown"), Station(form, "A"), Station(form, "B") };

@@ -222,7 +222,7 @@ namespace Departure
             base.Close();
         }
 
-        private void mniSettings_Click(object sender, EventArgs e)
+        private void mniGeneralSettings_Click(object sender, EventArgs e)
         {
             // The settings dialog is given the current order, and after OK the edited order is
             // read back from it.
@@ -1046,7 +1046,7 @@ namespace Departure
             // mniGeneralSettings
             // 
             this.mniGeneralSettings.Text = "General Settings";
-            this.mniGeneralSettings.Click += new System.EventHandler(this.mniSettings_Click);
+            this.mniGeneralSettings.Click += new System.EventHandler(this.mniGeneralSettings_Click);
             // 
             // mniExit
             // 
