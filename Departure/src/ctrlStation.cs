@@ -261,7 +261,7 @@ namespace Departure
 
 			try
 			{
-				t.Abort();
+				refreshThread.Abort();
 			}
 			catch
 			{
@@ -505,15 +505,15 @@ namespace Departure
 		private delegate void RequestDelegate(String Source, bool Error);
 		private delegate void BuildDataDelegate(String Time, String Train, String Icon, String Direction, String Platform, String Later, String FullDateTime, String Error, bool isError, bool done, bool update, int currentitem, int allitems);
 
-        Thread t;
+        Thread refreshThread;
 
 		private void GetData()
 		{
 			if (generalSettings.UseWebService) 
 			{
-				t = new Thread(new ThreadStart(GetDeparturesThread));
-                t.IsBackground = true;
-				t.Start();
+				refreshThread = new Thread(new ThreadStart(GetDeparturesThread));
+                refreshThread.IsBackground = true;
+				refreshThread.Start();
 			} 
 			else 
 			{
@@ -535,11 +535,11 @@ namespace Departure
 
 				// The request runs on its own thread and reports back through RequestCallback with
 				// either the page source or an error text.
-				RequestThread parser = new RequestThread(this, callback, Url, generalSettings.UserAgent, generalSettings.HTTPHeader);
-                ThreadStart ts = new ThreadStart(parser.RunProcess);
-                t = new Thread(ts);
-                t.IsBackground = true;
-				t.Start();
+				RequestThread request = new RequestThread(this, callback, Url, generalSettings.UserAgent, generalSettings.HTTPHeader);
+                ThreadStart ts = new ThreadStart(request.RunProcess);
+                refreshThread = new Thread(ts);
+                refreshThread.IsBackground = true;
+				refreshThread.Start();
 			}
 		}
 		
