@@ -170,28 +170,28 @@ namespace Departure
 					GraphicsUnit.Pixel);
 				// Outside VGA mode the margin is 1 pixel on each side, so the width is reduced by
 				// 2.
-				Font g = GarnoRen.Utils.Utilities.AppropriateFont(this.backBuffer,5,14,new Size(this.ClientRectangle.Width-2,this.ClientRectangle.Height),this.Text,this.Font,out sizeFont);
+				Font font = GarnoRen.Utils.Utilities.AppropriateFont(this.backBuffer,5,14,new Size(this.ClientRectangle.Width-2,this.ClientRectangle.Height),this.Text,this.Font,out sizeFont);
 				try
 				{						
 					switch(this.textHorizontalAlignment )
 					{
 						case TextHAlignment.Left:
 							this.backBuffer.DrawString( this.text,
-								g,
+								font,
 								drawStringBrush,
 								1,
 								(this.ClientRectangle.Height-sizeFont.Height)/2);
 							break;
 						case TextHAlignment.Center:
 							this.backBuffer.DrawString( this.text,
-								g,
+								font,
 								drawStringBrush,
 								(this.ClientRectangle.Width-sizeFont.Width)/2,
 								(this.ClientRectangle.Height-sizeFont.Height)/2);
 							break;
 						case TextHAlignment.Right:
 							this.backBuffer.DrawString( this.text,
-								g,
+								font,
 								drawStringBrush,
 								this.ClientRectangle.Width-sizeFont.Width,
 								(this.ClientRectangle.Height-sizeFont.Height)/2);
@@ -200,9 +200,9 @@ namespace Departure
 				}
 				finally
 				{
-					if( g != null )
+					if( font != null )
 					{
-						g.Dispose();
+						font.Dispose();
 					}
 				}
 				e.Graphics.DrawImage(this.backBufferBitmap, 0, 0);
