@@ -479,7 +479,7 @@ namespace Departure
 		private double updateInterval = 0;
 		private bool useWebService = false;
 		private bool autoConnect = false;
-		private string hTTPHeader = null;
+		private string httpHeader = null;
 		private string userAgent = null;
 		private bool removePastDepartures = false;
 		private string countdownTrainFormat = null;
@@ -559,11 +559,11 @@ namespace Departure
 		{
 			get
 			{
-				return hTTPHeader;
+				return httpHeader;
 			}
 			set
 			{
-				hTTPHeader = value;
+				httpHeader = value;
 			}
 
 		}
@@ -619,7 +619,7 @@ namespace Departure
 			settings.WriteDouble("Main", "UpdateInterval", this.updateInterval);
 			settings.WriteBool("Main", "UseWebService", this.useWebService);
 			settings.WriteBool("Main", "AutoConnect", this.autoConnect);
-			settings.WriteString("Main", "HTTPHeader", this.hTTPHeader);
+			settings.WriteString("Main", "HTTPHeader", this.httpHeader);
 			settings.WriteString("Main", "UserAgent", this.userAgent);
 			settings.WriteBool("Main", "RemovePastDepartures", this.removePastDepartures);
 			settings.WriteString("Main", "CountdownTrainFormat", this.countdownTrainFormat);
@@ -645,7 +645,7 @@ namespace Departure
 			updateInterval = settings.ReadDouble("Main", "UpdateInterval", 10);
 			useWebService = settings.ReadBool("Main", "UseWebService", false);
 			autoConnect = settings.ReadBool("Main", "AutoConnect", false);
-			hTTPHeader = settings.ReadString("Main", "HTTPHeader", "");
+			httpHeader = settings.ReadString("Main", "HTTPHeader", "");
 			userAgent = settings.ReadString("Main", "UserAgent", "");
 			removePastDepartures = settings.ReadBool("Main", "RemovePastDepartures", false);
 			// This is the default countdown format. Its %..% tokens are replaced elsewhere, so any
