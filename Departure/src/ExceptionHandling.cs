@@ -98,7 +98,7 @@ namespace Departure
         {
             if (null != ex)
             {
-                AppendExcpetionDetails(ex, sb, includeStackTrace, 1);
+                AppendExceptionDetails(ex, sb, includeStackTrace, 1);
 
                 if (null != ex.InnerException)
                 {
@@ -121,7 +121,7 @@ namespace Departure
             
             sb.Append("Caused by: ");
 
-            AppendExcpetionDetails(ex, sb, includeStackTrace, levelDeep);
+            AppendExceptionDetails(ex, sb, includeStackTrace, levelDeep);
 
             if (null != ex.InnerException)
             {
@@ -129,7 +129,7 @@ namespace Departure
             }
         }
 
-        private static void AppendExcpetionDetails(Exception ex, StringBuilder sb, bool includeStackTrace, int curLevelDeep)
+        private static void AppendExceptionDetails(Exception ex, StringBuilder sb, bool includeStackTrace, int curLevelDeep)
         {
             sb.Append(ex.Message);
 
