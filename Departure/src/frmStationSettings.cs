@@ -55,49 +55,49 @@ namespace Departure
 
             // Must hold at least nine characters; a shorter stored value throws here. Position n
             // is '1' when transport n is selected.
-            string transfers = stationSettings.TransfersSelected;
+            string selected = stationSettings.TransfersSelected;
 
-            if (transfers[0].ToString() == "1")
+            if (selected[0].ToString() == "1")
                 chkICE.Checked = true;
             else
                 chkICE.Checked = false;
 
-            if (transfers[1].ToString() == "1")
+            if (selected[1].ToString() == "1")
                 chkECIC.Checked = true;
             else
                 chkECIC.Checked = false;
 
-            if (transfers[2].ToString() == "1")
+            if (selected[2].ToString() == "1")
                 chkIR.Checked = true;
             else
                 chkIR.Checked = false;
 
-            if (transfers[3].ToString() == "1")
+            if (selected[3].ToString() == "1")
                 chkRERB.Checked = true;
             else
                 chkRERB.Checked = false;
 
-            if (transfers[4].ToString() == "1")
+            if (selected[4].ToString() == "1")
                 chkSBahn.Checked = true;
             else
                 chkSBahn.Checked = false;
 
-            if (transfers[5].ToString() == "1")
+            if (selected[5].ToString() == "1")
                 chkBus.Checked = true;
             else
                 chkBus.Checked = false;
 
-            if (transfers[6].ToString() == "1")
+            if (selected[6].ToString() == "1")
                 chkBoat.Checked = true;
             else
                 chkBoat.Checked = false;
 
-            if (transfers[7].ToString() == "1")
+            if (selected[7].ToString() == "1")
                 chkUBahn.Checked = true;
             else
                 chkUBahn.Checked = false;
 
-            if (transfers[8].ToString() == "1")
+            if (selected[8].ToString() == "1")
                 chkTram.Checked = true;
             else
                 chkTram.Checked = false;
