@@ -325,6 +325,19 @@ namespace Departure.Tests
                     visited += TestSupport.Get<ctrlButton>(form, "selectedButton").Name.Replace("ctrlButtonMain", "") + " ";
                 }
                 Assert.Equal("Countdown UpdateAll Menu Menu UpdateAll Countdown StationList Empty Empty StationList ", visited);
+
+                // A tap gives the list the focus; a key comes to it as the message loop hands it on,
+                // dropped if the list's preprocessing takes it as a dialog key.
+                KListControl list = TestSupport.Get<ctrlStationList>(form, "ctrlStationList").KListControlStation;
+                Assert.True(list.Focus());
+                foreach (Keys key in new[] { Keys.Down, Keys.Right })
+                {
+                    Message m = Message.Create(list.Handle, 0x0100 /* WM_KEYDOWN */, (IntPtr)key, IntPtr.Zero);
+                    if (list.PreProcessControlMessage(ref m) != PreProcessControlState.MessageProcessed)
+                        TestSupport.Call(list, "WndProc", m);
+                }
+                Assert.Same(list.GetItemByKey("B"), list.SelectedItem);
+                Assert.Equal("ctrlButtonMainCountdown", TestSupport.Get<ctrlButton>(form, "selectedButton").Name);
             }
             finally
             {

@@ -576,6 +576,23 @@ namespace Departure
 		}
 
 		/// <summary>
+		/// After a tap the list has the focus. The arrow keys are its input keys, so they go on
+		/// to the form's KeyPreview and the hooked KeyDown instead of moving the focus.
+		/// </summary>
+		protected override bool IsInputKey(Keys keyData)
+		{
+			switch (keyData)
+			{
+				case Keys.Up:
+				case Keys.Down:
+				case Keys.Left:
+				case Keys.Right:
+					return true;
+			}
+			return base.IsInputKey(keyData);
+		}
+
+		/// <summary>
 		/// Without a selection Down starts at the first row and Up at the last; both ends clamp.
 		/// </summary>
 		private void MoveSelection(int step)
